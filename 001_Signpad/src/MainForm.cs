@@ -141,7 +141,7 @@ namespace Signpad
                 Bitmap image = control.GetImage(r);
                 // The file name is fixed, so each save overwrites the previous file in the current
                 // directory.
-                string imgFile = Environment.CurrentDirectory + "\\signatureoutput.jpg";
+                string imgFile = System.IO.Path.Combine(Environment.CurrentDirectory, "signatureoutput.jpg");
                 image.Save(imgFile, System.Drawing.Imaging.ImageFormat.Jpeg);
                 Invalidate();
                 MessageBox.Show("Saved to " + imgFile);

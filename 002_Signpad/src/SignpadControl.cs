@@ -51,14 +51,11 @@ namespace Signpad
 		private static extern Int32 Disconnect();
 
 
-		/// <summary>
-		/// The DLL name has a trailing space here and in the next import.
-		/// </summary>
-		[DllImport("SignPadDotNet.dll ", EntryPoint="onCDllCallback")] 
+		[DllImport("SignPadDotNet.dll", EntryPoint="onCDllCallback")] 
 		private static extern void onCDllCallback (PenValuesHandler cb);
 
 
-		[DllImport("SignPadDotNet.dll ", EntryPoint="GetCapabilities")]
+		[DllImport("SignPadDotNet.dll", EntryPoint="GetCapabilities")]
 		private static extern CAPS GetCapabilities();
 
 		[DllImport("SignPadDotNet.dll", EntryPoint="ClearScreen")]
