@@ -1,7 +1,5 @@
 using System.Drawing;
 using System.IO;
-using System.Windows.Forms;
-using Signpad;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
