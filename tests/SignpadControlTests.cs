@@ -83,6 +83,21 @@ namespace Signpad.Tests
 			XmlNode pt = doc.SelectSingleNode("//PenPoint");
 			Assert.Equal("320 240 700 5000 3750", string.Join(" ", pt["X"].InnerText, pt["Y"].InnerText, pt["Pressure"].InnerText, pt["RawX"].InnerText, pt["RawY"].InnerText));
 			File.Delete(xml);
+
+			// A signature once taken keeps its points while the pad goes on.
+			SignatureData sig = control.GetSignature();
+			control.Clear();
+			Assert.Single(sig.Points);
+		}
+
+		[Fact]
+		public void ASecondControlOnTheConnectedPadKnowsItsCapabilities()
+		{
+			Write("5000 3750 700");
+			SignpadControl second = new SignpadControl();
+			second.StartCapture();
+
+			Assert.Equal(new Size(640, 480), second.GetImage().Size);
 		}
 
 		[Fact]

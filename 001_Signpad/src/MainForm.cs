@@ -114,7 +114,7 @@ namespace Signpad
         protected override void OnPaintBackground(PaintEventArgs e)
         {
             base.OnPaintBackground(e);
-            e.Graphics.FillRectangle(new SolidBrush(BackColor), ClientRectangle);
+            using (var brush = new SolidBrush(BackColor)) e.Graphics.FillRectangle(brush, ClientRectangle);
         }
 
         protected override void OnPaint(PaintEventArgs e)
@@ -122,7 +122,7 @@ namespace Signpad
             base.OnPaint(e);
             SignpadHelpers.DrawPoints(control.PenPoints, e.Graphics, Color.Black);
             // lastRect stays empty until the first save.
-            e.Graphics.DrawRectangle(new Pen(Color.Red), lastRect);
+            e.Graphics.DrawRectangle(Pens.Red, lastRect);
         }
 
         private void btSave_Click(object sender, EventArgs e)
@@ -143,16 +143,25 @@ namespace Signpad
                 // directory.
                 string imgFile = System.IO.Path.Combine(Environment.CurrentDirectory, "signatureoutput.jpg");
                 image.Save(imgFile, System.Drawing.Imaging.ImageFormat.Jpeg);
+                image.Dispose();
                 Invalidate();
                 MessageBox.Show("Saved to " + imgFile);
             }
+            dlg.Dispose();
         }
 
         private void btQuit_Click(object sender, EventArgs e)
         {
             // The pad is cleared while still connected; the Closing handler disconnects it
             // afterwards.
-            control.Clear();
+            try
+            {
+                control.Clear();
+            }
+            catch (InvalidOperationException ex)
+            {
+                ShowError(ex);
+            }
             Close();
         }
 

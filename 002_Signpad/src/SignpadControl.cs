@@ -103,9 +103,8 @@ namespace Signpad
 		public SignatureData GetSignature()
 		{
 			SignatureData sig = new SignatureData();
-			// Shares the live list without copying or locking, so points may arrive during
-			// serialization.
-			sig.Points = _penPoints;
+			// Takes the copy made under the lock, so points arriving later stay out of it.
+			sig.Points = PenPoints;
 
 			return sig;
 		}
@@ -205,7 +204,7 @@ namespace Signpad
 
 		/// <summary>
 		/// Connects only when not already connected, so capabilities are read only on a fresh
-		/// connection.
+		/// connection; like the connection, they are shared by every instance.
 		/// </summary>
 		public Boolean EnsureConnected() 
 		{
@@ -223,7 +222,7 @@ namespace Signpad
 			onCDllCallback(handler);
 		}
 
-		private Capabilities capabilities;
+		private static Capabilities capabilities;
 		private PenValuesHandler handler;
 
 		/// <summary>
@@ -237,8 +236,7 @@ namespace Signpad
 				_penPoints.Add(pt);
 
 			// notify clients.
-			if(PenPressed != null)
-				PenPressed(pt);
+			PenPressed?.Invoke(pt);
 
 			// don't care about the output
 			return false;
@@ -267,6 +265,8 @@ namespace Signpad
 			// Points are drawn shifted by the rectangle's origin, so only the part inside rect
 			// shows.
 			SignpadHelpers.DrawPoints(this.PenPoints, graph, Color.Black, new Point(rect.X, rect.Y));
+			brush.Dispose();
+			graph.Dispose();
 
 			return bmp;
 		}

@@ -44,6 +44,7 @@
 						graphics.DrawLine(pen, new Point(x1, y1), new Point(x2, y2));
 					}
 				}
+				pen.Dispose();
 			}
 
 
