@@ -37,7 +37,7 @@ namespace Signpad
             Load += MainForm_Load;
             Closing += MainForm_Closing;
 
-            control.PenPressed += operations_PenPressed;
+            control.PenPressed += control_PenPressed;
             // Double buffering stops flicker, because the whole form is repainted for every pen
             // point.
             SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.DoubleBuffer, true);
@@ -105,7 +105,7 @@ namespace Signpad
             MessageBox.Show(e.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 
-        void operations_PenPressed(PenPoint args)
+        void control_PenPressed(PenPoint args)
         {
             // Repaints the whole client area, redrawing every collected point.
             Invalidate();
