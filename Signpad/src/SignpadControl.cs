@@ -279,9 +279,7 @@ namespace Signpad
 			// Decimal keeps the ratio exact before rounding. Example: LCD width 320, MaxX 10000,
 			// raw 5000 gives 160. A scaleFrom of zero throws DivideByZeroException.
 			decimal factor = (decimal)scaleTo / scaleFrom; 
-			decimal dScaledVal = val * factor;
-			int iScaledVal = (int)Math.Round(dScaledVal);
-			return iScaledVal;
+			return (int)Math.Round(val * factor);
 		}
 
 		/// <summary>
@@ -292,8 +290,7 @@ namespace Signpad
 			int x = Scale(capabilities.LCDWidth, capabilities.MaxX, pen.x);
 			int y = Scale(capabilities.LCDHeight, capabilities.MaxY, pen.y);
 
-			PenPoint pt = new PenPoint (x, y, pen.press, pen.x, pen.y);
-			return pt;
+			return new PenPoint (x, y, pen.press, pen.x, pen.y);
 		}
 	}
 }

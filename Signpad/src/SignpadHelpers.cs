@@ -51,16 +51,13 @@
 
 			public static string SerializeObject(object pObject) 
 			{
-				string XmlizedString = null;
 				MemoryStream memoryStream = new MemoryStream();
 				XmlSerializer xs = new XmlSerializer(pObject.GetType());
 				// UTF8Encoding(false) leaves out the byte-order mark, so the string starts with
 				// the XML declaration that LoadXml can parse.
 				XmlTextWriter xmlTextWriter = new XmlTextWriter(memoryStream, new UTF8Encoding(false));
 				xs.Serialize(xmlTextWriter, pObject);
-				memoryStream = (MemoryStream)xmlTextWriter.BaseStream;
-				XmlizedString = UTF8ByteArrayToString(memoryStream.ToArray());
-				return XmlizedString;
+				return UTF8ByteArrayToString(memoryStream.ToArray());
 			}
 
 
@@ -89,9 +86,7 @@
 
 			private static string UTF8ByteArrayToString(byte[] characters) 
 			{
-				UTF8Encoding encoding = new UTF8Encoding();
-				string constructedString = encoding.GetString(characters);
-				return (constructedString);
+				return new UTF8Encoding().GetString(characters);
 			}
 		}
 	} // Signpad

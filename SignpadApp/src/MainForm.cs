@@ -2,9 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Signpad;
 using Signpad.DataObject;
-using Graphics = System.Drawing.Graphics;
 
 namespace Signpad
 {
